@@ -123,7 +123,7 @@ namespace Sequence
                 pointForMessages = 0;
                 if (e.Source.GetType() == typeof(ContentControl))
                 {
-                    Point curPosition = Mouse.GetPosition(canvWorkPanel);
+                    Point curPosition = Mouse.GetPosition(e.Source as ContentControl);
                     ContentControl control = e.Source as ContentControl;
                     double left = Canvas.GetLeft(control);
                     double top = Canvas.GetTop(control);
