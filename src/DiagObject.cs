@@ -111,7 +111,8 @@ namespace Sequence
 
             rec.MaxLength = 40;
             rec.TextAlignment = TextAlignment.Center;
-            rec.AcceptsReturn = true;
+            // Return is left to Element_KeyDown, which ends editing.
+            rec.AcceptsReturn = false;
             rec.LostFocus += rec_LostFocus;
             rec.HorizontalContentAlignment = HorizontalAlignment.Center;
             rec.VerticalContentAlignment = VerticalAlignment.Center;
