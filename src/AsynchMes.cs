@@ -95,6 +95,10 @@ namespace Sequence
             Element.MinHeight = 10;
             Element.MaxHeight = 10;
             
+            // New shapes on each call: the old ones still belong to the previous canvas.
+            line1 = new Line();
+            line2 = new Line();
+            line3 = new Line();
             var canvas = new Canvas();
             Canvas.SetLeft(canvas, 0);
             Canvas.SetTop(canvas, 0);

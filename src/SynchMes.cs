@@ -94,6 +94,9 @@ namespace Sequence
             Element.MinHeight = 10;
             Element.MaxHeight = 10;
 
+            // New shapes on each call: the old ones still belong to the previous canvas.
+            line1 = new Line();
+            polygon = new Polygon();
             var canvas = new Canvas();
             Canvas.SetLeft(canvas, 0);
             Canvas.SetTop(canvas, 0);
