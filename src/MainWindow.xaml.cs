@@ -187,7 +187,7 @@ namespace Sequence
             ContentControl control = e.Source as ContentControl;
             if (pointForMessages == 1)
                 startCoord.X = Canvas.GetLeft(control);
-            if ((pointForMessages == 2) && (listElements.SelectedItem == elAsinchr))
+            if (isAdding && (pointForMessages == 2) && (listElements.SelectedItem == elAsinchr))
             {
                 ContentControl secControl = e.Source as ContentControl;
                 double left = Canvas.GetLeft(secControl);
@@ -223,7 +223,7 @@ namespace Sequence
                 listElements.IsEnabled = false;
             }
 
-            if ((pointForMessages == 2) && (listElements.SelectedItem == elSinchr))
+            if (isAdding && (pointForMessages == 2) && (listElements.SelectedItem == elSinchr))
             {
                 ContentControl secControl = e.Source as ContentControl;
                 double left = Canvas.GetLeft(secControl);
@@ -401,10 +401,11 @@ namespace Sequence
                                           System.IO.Path.GetFileNameWithoutExtension(savefile.FileName) + ".dxaml");
                         ExportToXAML(uri, canvWorkPanel);
                     }
+                    openedFileName = savefile.FileName;
+                    label.Content = System.IO.Path.GetFileName(openedFileName);
+                    return true;
                 }
-                openedFileName = savefile.FileName;
-                label.Content = System.IO.Path.GetFileName(openedFileName);
-                return true;
+                return false;
             }
             catch
             {
@@ -426,8 +427,9 @@ namespace Sequence
                                                      "Сохранение",
                                                      MessageBoxButton.YesNo,
                                                      MessageBoxImage.Asterisk);
-                     if (result == MessageBoxResult.Yes)
-                         SaveDiagramm();
+                     // A cancelled or failed save keeps the current diagram.
+                     if (result == MessageBoxResult.Yes && !SaveDiagramm())
+                         return;
                  }
 
                 openedFileName = CreateDefaultFile();
@@ -595,6 +597,7 @@ namespace Sequence
         private void MenuItem_Click_1(object sender, RoutedEventArgs e)
         {
             OpenFileDialog file = new OpenFileDialog();
+            Canvas dsgns = null;
              
             try
             {
@@ -603,9 +606,9 @@ namespace Sequence
                 if (file.ShowDialog() == true)
                 {
                     Uri uri = new Uri(file.FileName);
-                    FileStream s = new FileStream(uri.LocalPath, FileMode.Open);
-                    Canvas dsgns = (Canvas)XamlReader.Load(s);
-                    s.Close();
+                    // DiagramXamlReader refuses the markup that could run code, such as ObjectDataProvider.
+                    using (FileStream s = new FileStream(uri.LocalPath, FileMode.Open))
+                        dsgns = (Canvas)XamlReader.Load(new DiagramXamlReader(s));
                     canvWorkPanel.Children.Clear();
 
                     while (dsgns.Children.Count > 0)
@@ -614,15 +617,17 @@ namespace Sequence
                         dsgns.Children.Remove(f);
                         LoadElement((ContentControl)f);
                     }
+                    isFileOpened = true;
+                    btnAdd.IsEnabled = true;
+                    label.Content = System.IO.Path.GetFileName(file.FileName);
                 }
-                isFileOpened = true;
-                btnAdd.IsEnabled = true;
-                 label.Content = System.IO.Path.GetFileName(file.FileName);
             }
              catch (Exception)
             {
                 label1.Content = "Ошибка открытия файла " + System.IO.Path.GetFileName(file.FileName) + ". Файл поврежден или используется другой программой";
-                canvWorkPanel.Children.Clear();
+                // Only a partly loaded diagram is cleared; a file that could not be read leaves the canvas as it was.
+                if (dsgns != null)
+                    canvWorkPanel.Children.Clear();
                 
             }
         }
