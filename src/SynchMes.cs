@@ -19,8 +19,6 @@ namespace Sequence
         public SynchMes()
         {
             Element = new ContentControl();
-            line1 = new Line();
-            polygon = new Polygon();
         }
 
         public string Name
@@ -94,7 +92,7 @@ namespace Sequence
             Element.MinHeight = 10;
             Element.MaxHeight = 10;
 
-            // New shapes on each call: the old ones still belong to the previous canvas.
+            // New shapes on each call, so a second Draw does not add shapes that a previous canvas holds.
             line1 = new Line();
             polygon = new Polygon();
             var canvas = new Canvas();
