@@ -30,7 +30,6 @@ namespace Sequence
         {
             InitializeComponent();
 
-            dictionary = new ResourceDictionary();
             dictionary = Resources;
 
             isFileOpened = false;
@@ -110,8 +109,6 @@ namespace Sequence
             isDeleting = false;
             isAdding = true;
             listElements.IsEnabled = true;
-
-            var item = (ListBoxItem) listElements.SelectedItem;
         }
         
        //Adding new element on Canvas
@@ -123,8 +120,8 @@ namespace Sequence
                 pointForMessages = 0;
                 if (e.Source.GetType() == typeof(ContentControl))
                 {
-                    Point curPosition = Mouse.GetPosition(e.Source as ContentControl);
                     ContentControl control = e.Source as ContentControl;
+                    Point curPosition = Mouse.GetPosition(control);
                     double left = Canvas.GetLeft(control);
                     double top = Canvas.GetTop(control);
                     
@@ -189,10 +186,9 @@ namespace Sequence
                 startCoord.X = Canvas.GetLeft(control);
             if (isAdding && (pointForMessages == 2) && (listElements.SelectedItem == elAsinchr))
             {
-                ContentControl secControl = e.Source as ContentControl;
-                double left = Canvas.GetLeft(secControl);
+                double left = Canvas.GetLeft(control);
                 AsynchMes element = new AsynchMes();
-                double endPoint = left + secControl.Width/2;
+                double endPoint = left + control.Width/2;
                 if (Math.Abs(startCoord.X - endPoint) >= 45)
                 {
                     bool isInvert = false;
@@ -225,12 +221,11 @@ namespace Sequence
 
             if (isAdding && (pointForMessages == 2) && (listElements.SelectedItem == elSinchr))
             {
-                ContentControl secControl = e.Source as ContentControl;
-                double left = Canvas.GetLeft(secControl);
+                double left = Canvas.GetLeft(control);
 
                 SynchMes element = new SynchMes();
 
-                double endPoint = left + secControl.Width / 2;
+                double endPoint = left + control.Width / 2;
                 if (Math.Abs(startCoord.X - endPoint) >= 45)
                 {
                     bool isInvert = false;
@@ -545,8 +540,7 @@ namespace Sequence
                 {
                     ((Line)((Canvas)source.Content).Children[0]).X2 = source.Width - 5;
                     PointCollection points = ((Polygon) ((Canvas) source.Content).Children[1]).Points;
-                    Point p0 = points[0];
-                    if (p0.X > points[1].X)
+                    if (points[0].X > points[1].X)
                     {
                         points[0] = new Point(source.Width, 5);
                         points[1] = new Point(source.Width - 5, 0);
