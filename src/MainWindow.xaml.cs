@@ -588,7 +588,7 @@ namespace Sequence
         }
 
         //Open from an XAML file
-        private void MenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void miOpen_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog file = new OpenFileDialog();
             Canvas dsgns = null;
