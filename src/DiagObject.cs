@@ -12,24 +12,24 @@ namespace Sequence
     public class DiagObject: IElement
     {
         public ContentControl Element;
-        TextBox rec;
+        TextBox caption;
 
         public DiagObject()
         {
             Element = new ContentControl();
-            rec=new TextBox();
+            caption = new TextBox();
             Element.MouseMove += new System.Windows.Input.MouseEventHandler(Element_MouseMove);
             Element.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(this.Element_MouseDoubleClick);
             Element.KeyDown += new System.Windows.Input.KeyEventHandler(this.Element_KeyDown);
-            rec.TextWrapping = System.Windows.TextWrapping.WrapWithOverflow;
+            caption.TextWrapping = System.Windows.TextWrapping.WrapWithOverflow;
         }
 
         void Element_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
             // The tooltip is only refreshed while the caption has text.
-            if (rec.Text != "")
+            if (caption.Text != "")
             {
-                Element.ToolTip = rec.Text;
+                Element.ToolTip = caption.Text;
             }
         }
 
@@ -37,11 +37,11 @@ namespace Sequence
         {
             // Return ends editing only while the caption has focus. Turning hit testing off
             // returns mouse drags and double clicks to Element.
-            if (e.Key == System.Windows.Input.Key.Return && rec.IsFocused)
+            if (e.Key == System.Windows.Input.Key.Return && caption.IsFocused)
             {
                 Element.Focus();
-                rec.IsHitTestVisible = false;
-                rec.ScrollToHome();
+                caption.IsHitTestVisible = false;
+                caption.ScrollToHome();
             }
         }
 
@@ -50,9 +50,9 @@ namespace Sequence
         /// </summary>
         private void Element_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            rec.IsReadOnly = false;
-            rec.Focus();
-            rec.IsHitTestVisible = true;
+            caption.IsReadOnly = false;
+            caption.Focus();
+            caption.IsHitTestVisible = true;
         }
 
         public string Name
@@ -109,36 +109,36 @@ namespace Sequence
             Canvas.SetLeft(canvas, 0);
             Canvas.SetTop(canvas, 0);
 
-            rec.MaxLength = 40;
-            rec.TextAlignment = TextAlignment.Center;
+            caption.MaxLength = 40;
+            caption.TextAlignment = TextAlignment.Center;
             // Return is left to Element_KeyDown, which ends editing.
-            rec.AcceptsReturn = false;
-            rec.LostFocus += rec_LostFocus;
-            rec.HorizontalContentAlignment = HorizontalAlignment.Center;
-            rec.VerticalContentAlignment = VerticalAlignment.Center;
-            rec.FocusVisualStyle = null;
+            caption.AcceptsReturn = false;
+            caption.LostFocus += caption_LostFocus;
+            caption.HorizontalContentAlignment = HorizontalAlignment.Center;
+            caption.VerticalContentAlignment = VerticalAlignment.Center;
+            caption.FocusVisualStyle = null;
             // The caption starts without hit testing, so clicks reach Element for moving. A double
             // click turns it on.
-            rec.IsHitTestVisible = false;
-            rec.TextWrapping = TextWrapping.Wrap;
-            rec.BorderThickness = new Thickness(1);
-            rec.BorderBrush = Brushes.Black;
-            rec.FontFamily = new FontFamily("Arial");
-            rec.FontSize = 12;
+            caption.IsHitTestVisible = false;
+            caption.TextWrapping = TextWrapping.Wrap;
+            caption.BorderThickness = new Thickness(1);
+            caption.BorderBrush = Brushes.Black;
+            caption.FontFamily = new FontFamily("Arial");
+            caption.FontSize = 12;
             
             // The caption is fixed at 35 high, and the lifeline starts at Y 35, directly below it.
-            rec.Height = 35;
-            rec.Width = 90;
+            caption.Height = 35;
+            caption.Width = 90;
 
-            rec.MinWidth = 90;
-            rec.MaxWidth = 90;
-            rec.MinHeight = 35;
-            rec.MaxHeight = 35;
+            caption.MinWidth = 90;
+            caption.MaxWidth = 90;
+            caption.MinHeight = 35;
+            caption.MaxHeight = 35;
 
-            Canvas.SetLeft(rec, 0);
-            Canvas.SetTop(rec, 0);
+            Canvas.SetLeft(caption, 0);
+            Canvas.SetTop(caption, 0);
 
-            canvas.Children.Add(rec);
+            canvas.Children.Add(caption);
 
             var line = new Line();
             line.MinHeight = 15;
@@ -161,7 +161,7 @@ namespace Sequence
             Element.Content = canvas;
         }
 
-        void rec_LostFocus(object sender, RoutedEventArgs e)
+        void caption_LostFocus(object sender, RoutedEventArgs e)
         {
             TextBox x = e.Source as TextBox;
             x.ScrollToHome();
