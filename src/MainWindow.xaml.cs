@@ -591,7 +591,7 @@ namespace Sequence
         private void miOpen_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog file = new OpenFileDialog();
-            Canvas dsgns = null;
+            Canvas loadedCanvas = null;
              
             try
             {
@@ -602,13 +602,13 @@ namespace Sequence
                     Uri uri = new Uri(file.FileName);
                     // DiagramXamlReader refuses the markup that could run code, such as ObjectDataProvider.
                     using (FileStream s = new FileStream(uri.LocalPath, FileMode.Open))
-                        dsgns = (Canvas)XamlReader.Load(new DiagramXamlReader(s));
+                        loadedCanvas = (Canvas)XamlReader.Load(new DiagramXamlReader(s));
                     canvWorkPanel.Children.Clear();
 
-                    while (dsgns.Children.Count > 0)
+                    while (loadedCanvas.Children.Count > 0)
                     {
-                        var f = dsgns.Children[0];
-                        dsgns.Children.Remove(f);
+                        var f = loadedCanvas.Children[0];
+                        loadedCanvas.Children.Remove(f);
                         LoadElement((ContentControl)f);
                     }
                     isFileOpened = true;
@@ -620,7 +620,7 @@ namespace Sequence
             {
                 label1.Content = "Ошибка открытия файла " + System.IO.Path.GetFileName(file.FileName) + ". Файл поврежден или используется другой программой";
                 // Only a partly loaded diagram is cleared; a file that could not be read leaves the canvas as it was.
-                if (dsgns != null)
+                if (loadedCanvas != null)
                     canvWorkPanel.Children.Clear();
                 
             }
